@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using MinhUtils;
+using ZaltebexUtils;
 
 namespace MangaGrapper
 {
@@ -135,7 +135,7 @@ namespace MangaGrapper
                 if (!pageUrl.ToLower().StartsWith("http"))
                     pageUrl = NetUtil.ToAbsoluteURL(pageUrl, URL);
 
-                pageContent = MinhUtils.NetUtil.TryDownloadContent(pageUrl, 1000);
+                pageContent = ZaltebexUtils.NetUtil.TryDownloadContent(pageUrl, 1000);
             }
         }
         #endregion
@@ -143,7 +143,7 @@ namespace MangaGrapper
         #region FetchTotalPage
         private string FetchTotalPage(ProcessTotalPageDelegate processTotalPage)
         {
-            string firstPageContent = MinhUtils.NetUtil.TryDownloadContent(URL, 1000);
+            string firstPageContent = ZaltebexUtils.NetUtil.TryDownloadContent(URL, 1000);
 
             Regex totalPageRegex = new Regex(Manga.MangaSite.ChapterTotalPagePattern);
             MatchCollection totalPageMatches = totalPageRegex.Matches(firstPageContent);

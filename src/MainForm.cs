@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Threading;
-using MinhUtils;
+using ZaltebexUtils;
 
 namespace MangaGrapper
 {
@@ -46,7 +46,7 @@ namespace MangaGrapper
         {
             // Stop the previous site's loader before clearing the list, so its late callbacks
             // cannot add that site's manga to the new list.
-            if (!MinhUtils.Common.IsStoppedOrAborted(mangaLoadThread))
+            if (!ZaltebexUtils.Common.IsStoppedOrAborted(mangaLoadThread))
                 mangaLoadThread.Abort();
 
             MangaSite mangaSite = (MangaSite)cbxMangaSite.SelectedItem;
@@ -262,7 +262,7 @@ namespace MangaGrapper
         {
             if (chapterQueue.Count > 0)
             {
-                if (MinhUtils.FormUtil.Confirm("Clear " + chapterQueue.Count + " chapters in queue?"))
+                if (ZaltebexUtils.FormUtil.Confirm("Clear " + chapterQueue.Count + " chapters in queue?"))
                     ClearChapterQueue();
             }
         }
