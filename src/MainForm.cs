@@ -25,12 +25,15 @@ namespace MangaGrapper
 
             btnClearQueue.Enabled = false;
 
+            // The loader thread started by LoadMangaSites calls Invoke, which needs the handle.
+            CreateHandle();
             LoadMangaSites();
         }
 
         #region Events
         private delegate void ShowLoadingDelegate(bool show);
         private delegate void AddMangaDelegate(ICollection<Manga> mangaCollection);
+        private delegate void AddChaptersDelegate(ICollection<Chapter> chapterCollection);
 
         #region LoadMangaSites
         private void LoadMangaSites()
@@ -95,10 +98,27 @@ namespace MangaGrapper
 
             clbChapter.Items.Clear();
             clbChapter.DisplayMember = "NumberAndName";
-            clbChapter.Items.AddRange(manga.GetChapterList().ToArray());
+            lbxChapterLoading.Visible = true;
 
-            // A newly loaded chapter list starts fully checked.
-            CheckAllChapters(true);
+            // The chapters are fetched off the UI thread, so the window stays usable meanwhile.
+            Thread chapterLoadThread = new Thread(() =>
+            {
+                ICollection<Chapter> chapterList = manga.GetChapterList();
+                AddChaptersDelegate addChapters = new AddChaptersDelegate(chapterCollection =>
+                {
+                    // A manga picked meanwhile has its own loader; this late list is dropped.
+                    if (cbxManga.SelectedItem != manga)
+                        return;
+                    lbxChapterLoading.Visible = false;
+                    clbChapter.Items.AddRange(chapterCollection.ToArray());
+
+                    // A newly loaded chapter list starts fully checked.
+                    CheckAllChapters(true);
+                });
+                Invoke(addChapters, new object[] { chapterList });
+            });
+            chapterLoadThread.IsBackground = true;
+            chapterLoadThread.Start();
         }
         #endregion
 

@@ -4,9 +4,6 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Tests change the working folder, where the program keeps its list cache and log.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MangaGrapper.Tests
 {
     public class RuleTests
@@ -72,28 +69,6 @@ namespace MangaGrapper.Tests
 
             Assert.Equal(new[] { "A 2 b", "A 2 y", "A 10 x", "B 1 x" },
                 chapters.Select(c => c.Manga.Name + " " + c.Number + " " + c.Name));
-        }
-    }
-
-    /// <summary>
-    /// Makes a new temporary folder the working folder, and goes back on Dispose.
-    /// </summary>
-    sealed class WorkingFolder : IDisposable
-    {
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public WorkingFolder()
-        {
-            Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(Path);
-            Directory.SetCurrentDirectory(Path);
-        }
-
-        public string Path { get; private set; }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
         }
     }
 }
