@@ -23,6 +23,8 @@ namespace MangaGrapper
 
             Downloader.ProcessProgressDelegate processProgress = new Downloader.ProcessProgressDelegate(ProcessProgress);
             Downloader.CompleteDownloadingDelegate completeDownloading = new Downloader.CompleteDownloadingDelegate(CompleteDownload);
+            // The downloader's threads call Invoke, which needs the handle.
+            CreateHandle();
             _downloader.StartDownloading(chapterList, saveTo, processProgress, completeDownloading);
             this.ShowDialog(owner);
         }
@@ -31,16 +33,25 @@ namespace MangaGrapper
         {
             ShowProgressDelegate showProgress = ShowProgress;
             // Called on the downloader's progress thread; Invoke runs the update on the UI thread
-            // and waits for it.
-            this.Invoke(showProgress, percentCompleted, timeEclapsed, timeLeft);
+            // and waits for it. A dialog closed with its window button has no handle left.
+            try
+            {
+                this.Invoke(showProgress, percentCompleted, timeEclapsed, timeLeft);
+            }
+            catch (InvalidOperationException) { }
         }
 
         private void CompleteDownload()
         {
-            DisposeFormDelegate dispose = () => { this.Close(); };
+            // Ends the modal dialog; under Mono, Close is dropped while Cancel's question is open.
+            DisposeFormDelegate dispose = () => { this.DialogResult = DialogResult.OK; };
             // Called on the downloader's monitor thread, so closing is marshalled to the UI
-            // thread.
-            this.Invoke(dispose);
+            // thread, unless the dialog is closed already.
+            try
+            {
+                this.Invoke(dispose);
+            }
+            catch (InvalidOperationException) { }
         }
 
         private void ShowProgress(double percentCompleted, double timeEclapsed, double timeLeft)

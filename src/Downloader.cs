@@ -14,6 +14,7 @@ namespace MangaGrapper
     class Downloader
     {
         private int _totalFetchThread = 4;
+        private int _totalFetchThreadDone = 0;
         /// <summary>
         /// Fetch and download threads together number this many. With 2 chapters there are 2 fetch
         /// and 6 download threads, and each finishing fetch thread adds a download thread.
@@ -118,8 +119,13 @@ namespace MangaGrapper
                     }
                     else
                     {
-                        // Set by the first fetch thread that finds no chapter left.
-                        _doneFetching = true;
+                        // Set only by the last fetch thread to find no chapter left, so no chapter
+                        // is still being fetched.
+                        lock (_chapterQueue)
+                        {
+                            if (++_totalFetchThreadDone == _totalFetchThread)
+                                _doneFetching = true;
+                        }
 
                         //start a Download thread after done fetching
                         Thread t = new Thread(Download);
@@ -177,12 +183,12 @@ namespace MangaGrapper
             while (true)
             {
                 // Polls every 100 ms until an abort, or until both queues are empty after fetching
-                // finished.
+                // finished and every fetched page is saved.
                 if (_abortDownloading)
                 {
                     break;
                 }
-                if (_chapterQueue.Count == 0 && _pageQueue.Size == 0 && _doneFetching)
+                if (_chapterQueue.Count == 0 && _pageQueue.Size == 0 && _doneFetching && _totalPageDownloaded == _totalPageFetched)
                 {
                     break;
                 }
