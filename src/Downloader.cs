@@ -209,15 +209,19 @@ namespace MangaGrapper
                 {
                     if (!t.IsStoppedOrAborted()) t.Abort();
                 }
-                foreach (Thread t in _downloadThreads)
+                // A fetch thread that finishes now adds a download thread to this list.
+                lock (_downloadThreads)
                 {
-                    if (_abortDownloading)
+                    foreach (Thread t in _downloadThreads)
                     {
-                        if (!t.IsStoppedOrAborted()) t.Abort();
-                    }
-                    else
-                    {
-                        if (t.ThreadState == System.Threading.ThreadState.WaitSleepJoin) t.Abort();
+                        if (_abortDownloading)
+                        {
+                            if (!t.IsStoppedOrAborted()) t.Abort();
+                        }
+                        else
+                        {
+                            if (t.ThreadState == System.Threading.ThreadState.WaitSleepJoin) t.Abort();
+                        }
                     }
                 }
                 if (!_progressThread.IsStoppedOrAborted()) _progressThread.Abort();
@@ -237,9 +241,12 @@ namespace MangaGrapper
             {
                 if (!t.IsStoppedOrAborted()) return false;
             }
-            foreach (Thread t in _downloadThreads)
+            lock (_downloadThreads)
             {
-                if (!t.IsStoppedOrAborted()) return false;
+                foreach (Thread t in _downloadThreads)
+                {
+                    if (!t.IsStoppedOrAborted()) return false;
+                }
             }
             if (!_progressThread.IsStoppedOrAborted()) return false;
             return true;

@@ -8,6 +8,7 @@ namespace MangaGrapper
     class MGRDataAccessor
     {
         private static StreamWriter writer;
+        private static readonly object writerLock = new object();
 
         /// <summary>
         /// Appends one "name|URL" line to a file named after the site, in the working directory. On
@@ -17,9 +18,10 @@ namespace MangaGrapper
         {
             try
             {
-                using (writer = File.AppendText(manga.MangaSite.Name + ".txt"))
+                // One lock for all calls, as the writer field is shared by every site's file.
+                lock (writerLock)
                 {
-                    lock (writer)
+                    using (writer = File.AppendText(manga.MangaSite.Name + ".txt"))
                     {
                         writer.WriteLine("{0}|{1}", manga.Name, manga.URL);
                         writer.Flush();
@@ -64,11 +66,11 @@ namespace MangaGrapper
                     }
                     if (reader != null) reader.Close();
                 }
-                catch
+                catch (IOException)
                 {
                     if (reader != null) reader.Close();
-                    // Any read failure restarts the whole load after one second; lines already
-                    // read are dropped.
+                    // An IOException, such as the file being written, restarts the whole load after
+                    // one second; lines already read are dropped. Other failures reach the caller.
                     Thread.Sleep(1000);
                     return LoadManga(mangaSite);
                 }

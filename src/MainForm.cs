@@ -60,10 +60,9 @@ namespace MangaGrapper
             // The fetch runs off the UI thread. Every control update below goes through Invoke.
             mangaLoadThread = new Thread(() =>
             {
+                ShowLoadingDelegate showLoading = new ShowLoadingDelegate(show => { pbxMangaLoading.Visible = show; });
                 try
                 {
-                    ShowLoadingDelegate showLoading = new ShowLoadingDelegate(show => { pbxMangaLoading.Visible = show; });
-
                     Invoke(showLoading, new object[] { true });
 
                     AddMangaDelegate addManga = new AddMangaDelegate(mangaCollection =>
@@ -84,9 +83,18 @@ namespace MangaGrapper
                     mangaSite.FetchMangaList(processManga, completeFetch);
                 }
                 catch (InvalidOperationException) { Thread.CurrentThread.Abort(); }
-                catch { Thread.CurrentThread.Abort(); }
+                catch (ThreadAbortException) { }
+                catch (Exception ex)
+                {
+                    // Any other failure ends the load: the loading picture goes and the user is told.
+                    Invoke(showLoading, new object[] { false });
+                    Invoke(new MethodInvoker(() => MessageBox.Show("Can not load the manga list of " + mangaSite.Name + ". " + ex.Message)));
+                }
             });
 
+            // A load still retrying an unreachable site must not keep the program alive once the
+            // window is closed.
+            mangaLoadThread.IsBackground = true;
             mangaLoadThread.Start();
         }
         #endregion

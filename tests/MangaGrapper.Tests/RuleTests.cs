@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace MangaGrapper.Tests
@@ -50,6 +51,20 @@ namespace MangaGrapper.Tests
                 Assert.Equal(new[] { "Blue Harbor", "Iron Lantern" }, loaded.Select(m => m.Name));
                 Assert.Equal("http://mangable.com/Iron%20Lantern/", loaded.Last().URL);
                 Assert.All(loaded, m => Assert.Same(site, m.MangaSite));
+            }
+        }
+
+        [Fact]
+        public void SaveMangaForTwoSitesAtOnceKeepsEveryLine()
+        {
+            using (new WorkingFolder())
+            {
+                MangaSite[] sites = { MGRUtil.Mangable, MGRUtil.Mangable };
+                sites[1].Name = "Other";
+                Parallel.For(0, 1000, i => MGRDataAccessor.SaveManga(
+                    new Manga { Name = "Manga " + i, URL = "http://mangable.com/" + i + "/", MangaSite = sites[i % 2] }));
+
+                Assert.All(sites, site => Assert.Equal(500, MGRDataAccessor.LoadManga(site).Count));
             }
         }
 

@@ -83,5 +83,33 @@ namespace MangaGrapper.Tests
                 Assert.Empty(chapters.CheckedItems);
             }
         }
+
+        [Fact]
+        public void MainFormTellsWhenTheMangaListFailsAndStopsLoading()
+        {
+            using (new WorkingFolder())
+            using (new StandInSite())
+            {
+                // A folder where the list file goes makes saving the crawled list fail.
+                Directory.CreateDirectory("Mangable.txt");
+                using (MainForm form = new MainForm())
+                using (Timer closer = new Timer { Interval = 100 })
+                {
+                    bool told = false;
+                    closer.Tick += (sender, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                        {
+                            told = true;
+                            box.Close();
+                        }
+                    };
+                    closer.Start();
+                    form.Show();
+
+                    Wait.Until(() => told && !form.Controls["pbxMangaLoading"].Visible);
+                }
+            }
+        }
     }
 }
