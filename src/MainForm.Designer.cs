@@ -32,9 +32,9 @@ namespace MangaGrapper
             this.btnAddToQueue = new System.Windows.Forms.Button();
             this.btnClearQueue = new System.Windows.Forms.Button();
             this.pbxMangaLoading = new System.Windows.Forms.PictureBox();
-            this.lbxChapterLoading = new System.Windows.Forms.PictureBox();
+            this.pbxChapterLoading = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.pbxMangaLoading)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.lbxChapterLoading)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbxChapterLoading)).BeginInit();
             this.SuspendLayout();
             // 
             // label1
@@ -175,23 +175,23 @@ namespace MangaGrapper
             this.pbxMangaLoading.TabStop = false;
             this.pbxMangaLoading.Visible = false;
             // 
-            // lbxChapterLoading
+            // pbxChapterLoading
             // 
-            this.lbxChapterLoading.Image = global::MangaGrapper.Properties.Resources.chapterLoading;
-            this.lbxChapterLoading.Location = new System.Drawing.Point(179, 158);
-            this.lbxChapterLoading.Name = "lbxChapterLoading";
-            this.lbxChapterLoading.Size = new System.Drawing.Size(128, 15);
-            this.lbxChapterLoading.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-            this.lbxChapterLoading.TabIndex = 11;
-            this.lbxChapterLoading.TabStop = false;
-            this.lbxChapterLoading.Visible = false;
+            this.pbxChapterLoading.Image = global::MangaGrapper.Properties.Resources.chapterLoading;
+            this.pbxChapterLoading.Location = new System.Drawing.Point(179, 158);
+            this.pbxChapterLoading.Name = "pbxChapterLoading";
+            this.pbxChapterLoading.Size = new System.Drawing.Size(128, 15);
+            this.pbxChapterLoading.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.pbxChapterLoading.TabIndex = 11;
+            this.pbxChapterLoading.TabStop = false;
+            this.pbxChapterLoading.Visible = false;
             // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(486, 330);
-            this.Controls.Add(this.lbxChapterLoading);
+            this.Controls.Add(this.pbxChapterLoading);
             this.Controls.Add(this.btnClearQueue);
             this.Controls.Add(this.btnAddToQueue);
             this.Controls.Add(this.pbxMangaLoading);
@@ -210,7 +210,7 @@ namespace MangaGrapper
             this.Name = "MainForm";
             this.Text = "Manga Grapper";
             ((System.ComponentModel.ISupportInitialize)(this.pbxMangaLoading)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.lbxChapterLoading)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbxChapterLoading)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -231,6 +231,6 @@ namespace MangaGrapper
         private System.Windows.Forms.PictureBox pbxMangaLoading;
         private System.Windows.Forms.Button btnAddToQueue;
         private System.Windows.Forms.Button btnClearQueue;
-        private System.Windows.Forms.PictureBox lbxChapterLoading;
+        private System.Windows.Forms.PictureBox pbxChapterLoading;
     }
 }

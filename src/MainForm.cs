@@ -106,7 +106,7 @@ namespace MangaGrapper
 
             clbChapter.Items.Clear();
             clbChapter.DisplayMember = "NumberAndName";
-            lbxChapterLoading.Visible = true;
+            pbxChapterLoading.Visible = true;
 
             // The chapters are fetched off the UI thread, so the window stays usable meanwhile.
             Thread chapterLoadThread = new Thread(() =>
@@ -117,7 +117,7 @@ namespace MangaGrapper
                     // A manga picked meanwhile has its own loader; this late list is dropped.
                     if (cbxManga.SelectedItem != manga)
                         return;
-                    lbxChapterLoading.Visible = false;
+                    pbxChapterLoading.Visible = false;
                     clbChapter.Items.AddRange(chapterCollection.ToArray());
 
                     // A newly loaded chapter list starts fully checked.
