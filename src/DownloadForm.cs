@@ -44,12 +44,12 @@ namespace MangaGrapper
         private void CompleteDownload()
         {
             // Ends the modal dialog; under Mono, Close is dropped while Cancel's question is open.
-            DisposeFormDelegate dispose = () => { this.DialogResult = DialogResult.OK; };
+            CloseFormDelegate close = () => { this.DialogResult = DialogResult.OK; };
             // Called on the downloader's monitor thread, so closing is marshalled to the UI
             // thread, unless the dialog is closed already.
             try
             {
-                this.Invoke(dispose);
+                this.Invoke(close);
             }
             catch (InvalidOperationException) { }
         }
@@ -78,7 +78,7 @@ namespace MangaGrapper
             _downloader.AbortDownloading();
         }
 
-        private delegate void DisposeFormDelegate();
+        private delegate void CloseFormDelegate();
 
         private delegate void ShowProgressDelegate(double percentCompleted, double timeEclapsed, double timeLeft);
 

@@ -87,7 +87,7 @@ namespace MangaGrapper
 
         private void Fetch()
         {
-            Chapter.ProcessTotalPageDelegate processTotalChapter = totalPage =>
+            Chapter.ProcessTotalPageDelegate processTotalPage = totalPage =>
                 {
                     // Several fetch threads report at once, so both counters are updated together
                     // under one mutex.
@@ -115,7 +115,7 @@ namespace MangaGrapper
                     }
                     if (c != null)
                     {
-                        c.FetchPageList(processTotalChapter, processPage);
+                        c.FetchPageList(processTotalPage, processPage);
                     }
                     else
                     {

@@ -23,8 +23,8 @@ namespace MangaGrapper
                 chapterList = new List<Chapter>();
                 string content = NetUtil.TryDownloadContent(URL, 1000);
                 Regex reg = new Regex(MangaSite.ChapterPattern);
-                MatchCollection totalChapter = reg.Matches(content);
-                foreach (Match match in totalChapter)
+                MatchCollection chapterMatches = reg.Matches(content);
+                foreach (Match match in chapterMatches)
                 {
                     Chapter c = new Chapter();
                     c.Number = match.Value.PickValue(MangaSite.ChapterNumberPattern).PickInteger();
