@@ -135,7 +135,7 @@ namespace MangaGrapper
                 if (!pageUrl.ToLower().StartsWith("http"))
                     pageUrl = NetUtil.ToAbsoluteURL(pageUrl, URL);
 
-                pageContent = ZaltebexUtils.NetUtil.TryDownloadContent(pageUrl, 1000);
+                pageContent = NetUtil.TryDownloadContent(pageUrl, 1000);
             }
         }
         #endregion
@@ -143,7 +143,7 @@ namespace MangaGrapper
         #region FetchTotalPage
         private string FetchTotalPage(ProcessTotalPageDelegate processTotalPage)
         {
-            string firstPageContent = ZaltebexUtils.NetUtil.TryDownloadContent(URL, 1000);
+            string firstPageContent = NetUtil.TryDownloadContent(URL, 1000);
 
             Regex totalPageRegex = new Regex(Manga.MangaSite.ChapterTotalPagePattern);
             MatchCollection totalPageMatches = totalPageRegex.Matches(firstPageContent);

@@ -49,7 +49,7 @@ namespace MangaGrapper
         {
             // Stop the previous site's loader before clearing the list, so its late callbacks
             // cannot add that site's manga to the new list.
-            if (!ZaltebexUtils.Common.IsStoppedOrAborted(mangaLoadThread))
+            if (!Common.IsStoppedOrAborted(mangaLoadThread))
                 mangaLoadThread.Abort();
 
             MangaSite mangaSite = (MangaSite)cbxMangaSite.SelectedItem;
@@ -290,7 +290,7 @@ namespace MangaGrapper
         {
             if (chapterQueue.Count > 0)
             {
-                if (ZaltebexUtils.FormUtil.Confirm("Clear " + chapterQueue.Count + " chapters in queue?"))
+                if (FormUtil.Confirm("Clear " + chapterQueue.Count + " chapters in queue?"))
                     ClearChapterQueue();
             }
         }
